@@ -1,0 +1,21 @@
+namespace MoreDashes;
+
+using BepInEx;
+using BepInEx.Logging;
+using HarmonyLib;
+
+[BepInPlugin("com.Bravirel.MoreDashes", Constants.ModName, Constants.ModVersion)]
+public class Plugin : BaseUnityPlugin
+{
+    internal static ManualLogSource Log;
+
+    private void Awake()
+    {
+        // Set before patching, since the patches log through Plugin.Log.
+        Log = Logger;
+
+        new Harmony("com.Bravirel.MoreDashes").PatchAll();
+
+        Logger.LogInfo("\n" + Constants.Banner);
+    }
+}
