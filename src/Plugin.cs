@@ -4,7 +4,7 @@ using BepInEx;
 using BepInEx.Logging;
 using HarmonyLib;
 
-[BepInPlugin("com.Bravirel.MoreDashes", Constants.ModName, Constants.ModVersion)]
+[BepInPlugin(Constants.ModId, Constants.ModName, Constants.ModVersion)]
 public class Plugin : BaseUnityPlugin
 {
     internal static ManualLogSource Log;
@@ -14,7 +14,7 @@ public class Plugin : BaseUnityPlugin
         // Set before patching, since the patches log through Plugin.Log.
         Log = Logger;
 
-        new Harmony("com.Bravirel.MoreDashes").PatchAll();
+        new Harmony(Constants.ModId).PatchAll();
 
         Logger.LogInfo("\n" + Constants.Banner);
     }
